@@ -1,0 +1,23 @@
+// Stand-in for the Welririx platform: namespaces the module imports but takes nothing from.
+namespace Welririx.Core.Config { internal class Marker { } }
+namespace Welririx.Core.Configuration { internal class Marker { } }
+namespace Welririx.Core.DataManager { internal class Marker { } }
+namespace Welririx.Core.Environment { internal class Marker { } }
+namespace Welririx.Core.Schema { internal class Marker { } }
+namespace Welririx.Core.Schema.Metadata { internal class Marker { } }
+namespace Welririx.Core.Security { internal class Marker { } }
+namespace Welririx.Common { internal class Marker { } }
+namespace Welririx.Custom { internal class Marker { } }
+namespace Welririx.Custom.Cashiering { internal class Marker { } }
+namespace Welririx.DV { internal class Marker { } }
+namespace Welririx.LABELPRINT { internal class Marker { } }
+namespace Welririx.Licensing { internal class Marker { } }
+namespace Welririx.Logging { internal class Marker { } }
+namespace Welririx.Security { internal class Marker { } }
+namespace Welririx.UI.Search { internal class Marker { } }
+namespace Welririx.UI.Web.AppletManager { internal class Marker { } }
+namespace Welririx.UI.Web.Components { internal class Marker { } }
+namespace Welririx.UI.Web.Configuration { internal class Marker { } }
+namespace Welririx.UI.Web.Controls.AppletAuthorization { internal class Marker { } }
+namespace Welririx.UI.Web.DataManager { internal class Marker { } }
+namespace Welririx.UI.Web.HelperClasses { internal class Marker { } }
