@@ -14,6 +14,7 @@ using Welririx.UI.Web.UserInterface;
 
 namespace Welririx.UI.Web.Controls
 {
+	[ParseChildren(false)]
 	public abstract class WxControl : WebControl
 	{
 		private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;

@@ -128,6 +128,11 @@ namespace Welririx.Cashiering
             return res;
         }
 
+        public override Result InitView(object key)
+        {
+            return InitView(Converter.CastToInt(key));
+        }
+
 
 
         /// <summary>Loads the underlying BW Component with the files ID,
