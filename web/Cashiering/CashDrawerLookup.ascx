@@ -13,13 +13,13 @@
 <wx:MenuCommand ID="menuCommand1" runat="server" /><wx:MenuCommand ID="menuCommand2" runat="server" /><wx:MenuCommand ID="menuCommand3" runat="server" />
 <wx:Button ID="btnAction" runat="server" Text="Actions" Commands="CountIn:CallCountInDrawer:Count In;Deposit:CallDrawerDeposit:Deposit;VoidDeposit:CallVoidDrawerDeposit:Void Deposit;Adjust:CallAdjustDrawer:Adjust;LogIn:CallLogInDrawer:Log In;LogOut:CallLogOutDrawer:Log Out;CountOut:CallCountOutDrawer:Count Out;Close:CallCloseDrawer:Close" />
 <wx:SearchGridLayout ID="SearchGridLayout1" runat="server">
-<wx:Grid ID="grdDrawerLookup" runat="server" Bind="Search" KeyField="CashDrawer.CashDrawerKey" MultiSelect="false" SelectRule="UpdateAvailableActions">
-<wx:GridColumn Bind="CashDrawer.CashDrawerKey" HeaderText="Key" />
-<wx:GridColumn Bind="CashDrawer.CashDrawerNumber" HeaderText="Drawer" />
-<wx:GridColumn Bind="CashDrawer.DrawerStatus" HeaderText="Status" />
-<wx:GridColumn Bind="CashDrawer.Cashier.EmployeeID" HeaderText="Cashier" />
-<wx:GridColumn Bind="CashDrawer.CashRegister.RegisterID" HeaderText="Register" />
-<wx:GridColumn Bind="CashDrawer.StartDateTime" HeaderText="Start" />
-<wx:GridColumn Bind="CashDrawer.StopDateTime" HeaderText="Stop" />
+<wx:Grid ID="grdDrawerLookup" runat="server" Bind="Search" KeyField="CashDrawer.CashDrawerKey" SelectRule="UpdateAvailableActions">
+<wx:GridColumn runat="server" Bind="CashDrawer.CashDrawerKey" HeaderText="Key" />
+<wx:GridColumn runat="server" Bind="CashDrawer.CashDrawerNumber" HeaderText="Drawer" />
+<wx:GridColumn runat="server" Bind="CashDrawer.DrawerStatus" HeaderText="Status" />
+<wx:GridColumn runat="server" Bind="CashDrawer.Cashier.EmployeeID" HeaderText="Cashier" />
+<wx:GridColumn runat="server" Bind="CashDrawer.CashRegister.RegisterID" HeaderText="Register" />
+<wx:GridColumn runat="server" Bind="CashDrawer.StartDateTime" HeaderText="Start" />
+<wx:GridColumn runat="server" Bind="CashDrawer.StopDateTime" HeaderText="Stop" />
 </wx:Grid>
 </wx:SearchGridLayout>

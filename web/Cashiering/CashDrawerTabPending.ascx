@@ -10,8 +10,8 @@
 <wx:EditBox ID="ebUtilBatchNum" runat="server" Visible="false" /><wx:EditBox ID="ebTaxBatchNum" runat="server" Visible="false" />
 </wx:TextTemplate>
 <wx:Grid ID="grdTrans" runat="server" Bind="RegisterTransactionCollection" KeyField="RegisterTransaction.RegisterTransactionNumber" MultiSelect="true">
-<wx:GridColumn Bind="RegisterTransaction.RegisterTransactionNumber" HeaderText="Transaction #" />
-<wx:GridColumn Bind="RegisterTransaction.TransactionType" HeaderText="Type" />
-<wx:GridColumn Bind="RegisterTransaction.Status" HeaderText="Status" />
+<wx:GridColumn runat="server" Bind="RegisterTransaction.RegisterTransactionNumber" HeaderText="Transaction #" />
+<wx:GridColumn runat="server" Bind="RegisterTransaction.TransactionType" HeaderText="Type" />
+<wx:GridColumn runat="server" Bind="RegisterTransaction.Status" HeaderText="Status" />
 </wx:Grid>
 <wx:Button ID="btnVoid" runat="server" Text="Void" Rule="OnVoidTransaction" />

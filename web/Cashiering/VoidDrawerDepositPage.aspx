@@ -2,11 +2,11 @@
 <html><head runat="server"><title>Void Drawer Deposit</title></head><body><form id="form1" runat="server">
 <wx:GroupBox ID="GroupBox1" runat="server" Text="Open Deposits">
 <wx:Grid ID="grdDeposits" runat="server" Bind="DepositDrawerTransactions" KeyField="DrawerTransaction.TransactionNumber" MultiSelect="true">
-<wx:GridColumn Bind="DrawerTransaction.TransactionNumber" HeaderText="Transaction #" />
-<wx:GridColumn Bind="DrawerTransaction.CashDrawer.CashDrawerNumber" HeaderText="Drawer" />
-<wx:GridColumn Bind="DrawerTransaction.TransactionDateTime" HeaderText="Date" />
-<wx:GridColumn Bind="DrawerTransaction.Tender" HeaderText="Tender" />
-<wx:GridColumn Bind="DrawerTransaction.TransactionAmount" HeaderText="Amount" />
+<wx:GridColumn runat="server" Bind="DrawerTransaction.TransactionNumber" HeaderText="Transaction #" />
+<wx:GridColumn runat="server" Bind="DrawerTransaction.CashDrawer.CashDrawerNumber" HeaderText="Drawer" />
+<wx:GridColumn runat="server" Bind="DrawerTransaction.TransactionDateTime" HeaderText="Date" />
+<wx:GridColumn runat="server" Bind="DrawerTransaction.Tender" HeaderText="Tender" />
+<wx:GridColumn runat="server" Bind="DrawerTransaction.TransactionAmount" HeaderText="Amount" />
 </wx:Grid>
 <div><wx:EditBox ID="ebVoidReason" runat="server" LabelText="Void Reason" Bind="VoidTransaction.VoidReason.Code" /></div>
 <div><wx:EditBox ID="ebUserName" runat="server" LabelText="User Name" /></div>

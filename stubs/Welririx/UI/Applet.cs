@@ -122,16 +122,20 @@ namespace Welririx.UI.Web.UserInterface
 		internal Result Start(object[] keys)
 		{
 			Result r = SetDefaultValues();
-			if (keys == null || keys.Length == 0) return r + InitView();
-			object key = keys.Length == 1 ? keys[0] : keys;
+			return r + (keys == null || keys.Length == 0 ? InitView() : InitWith(keys.Length == 1 ? keys[0] : keys));
+		}
+
+		/// <summary>InitView(key), by the overload taking the key's own type when there is one.</summary>
+		private Result InitWith(object key)
+		{
 			if (key != null)
 				foreach (MethodInfo m in GetType().GetMethods())
 				{
 					ParameterInfo[] ps = m.GetParameters();
 					if (m.Name == "InitView" && ps.Length == 1 && ps[0].ParameterType == key.GetType())
-						return r + (Result)m.Invoke(this, new object[] { key });
+						return (Result)m.Invoke(this, new object[] { key });
 				}
-			return r + InitView(key);
+			return InitView(key);
 		}
 
 		/// <summary>Runs when a window's page renders: InitialLoad, then each tab pane's unfilled tabs and InitialLoad(pane).</summary>
@@ -215,7 +219,7 @@ namespace Welririx.UI.Web.UserInterface
 		protected Result CloseModalView(bool ok, object value) { return Close(null, new object[] { value }); }
 		protected Result CloseModalView(string rule, object value) { return Close(rule, new object[] { value }); }
 
-		/// <summary>Closes the current window; the last one closes the applet and calls back its parent.</summary>
+		/// <summary>Closes the current window; the last one closes the applet and calls back its parent (a parent with no window of its own gets InitView(value)).</summary>
 		internal Result Close(string rule, object[] values)
 		{
 			if (Current > 0 && Current == Windows.Count - 1)
@@ -235,6 +239,7 @@ namespace Welririx.UI.Web.UserInterface
 			AppletHost.Remove(this);
 			if (Parent == null) return Result.Success;
 			if (rule != null) return Parent.Invoke(rule, values);
+			if (OnClose == null && Parent.Windows.Count == 0 && values.Length == 1 && values[0] != null) return Parent.InitWith(values[0]);
 			return OnClose == null ? Result.Success : OnClose(values);
 		}
 
@@ -362,7 +367,8 @@ namespace Welririx.UI.Web.UserInterface
 			bool b = Convert.ToBoolean(value);
 			System.Web.UI.WebControls.WebControl c = FindControl(key) as System.Web.UI.WebControls.WebControl;
 			if (c != null && attribute == "Enabled") c.Enabled = b;
-			if (c != null && attribute == "Visible") c.Style["display"] = b ? "" : "none";
+			if (c != null && attribute == "Visible" && b) c.Style.Remove("display");
+			if (c != null && attribute == "Visible" && !b) c.Style["display"] = "none";
 			if (c is WxControl && attribute == "Required") ((WxControl)c).Required = b;
 			Cmd cmd = new Cmd("attr", "id", key);
 			cmd.Data["attr"] = attribute;
@@ -376,7 +382,7 @@ namespace Welririx.UI.Web.UserInterface
 			bool ok = true;
 			foreach (WxControl c in All<WxControl>(Page))
 			{
-				if (!c.Required || !c.Enabled || c.Style["display"] == "none") continue;
+				if (!c.Required || !c.Enabled || !c.Visible || c.Style["display"] == "none") continue;
 				string s = Raw.Contains(c.ClientID) ? (string)Raw[c.ClientID] : c.Value;
 				if ((s ?? "").Trim() != "") continue;
 				ok = false;

@@ -386,7 +386,8 @@ namespace Welririx.UI.Web.Controls
 			w.Write("</div>");
 			foreach (TabPage p in pages)
 			{
-				p.Style["display"] = p.Text == sel ? "" : "none";
+				if (p.Text == sel) p.Style.Remove("display");
+				else p.Style["display"] = "none";
 				p.RenderControl(w);
 			}
 			w.Write("</div>");
