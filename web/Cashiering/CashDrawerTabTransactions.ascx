@@ -1,6 +1,6 @@
 <%@ Control Language="C#" Inherits="Welririx.Cashiering.CashDrawerTabTransactions" AutoEventWireup="false" %>
 <wx:TextTemplate ID="txtTranImage" runat="server">
-<wx:Grid ID="grdDrawerTrans" runat="server" Bind="DrawerTransactionCollection" KeyField="DrawerTransaction.TransactionNumber">
+<wx:Grid ID="grdDrawerTrans" runat="server" Bind="DrawerTransaction" Filter="DrawerTransaction.CashDrawer.CashDrawerKey=CashDrawer.CashDrawerKey" KeyField="DrawerTransaction.TransactionNumber">
 <wx:GridColumn runat="server" ID="gcTranNum" Bind="DrawerTransaction.TransactionNumber" HeaderText="Transaction #" />
 <wx:GridColumn runat="server" ID="gcTranDate" Bind="DrawerTransaction.TransactionDateTime" HeaderText="Date" />
 <wx:GridColumn runat="server" ID="gcType" Bind="DrawerTransaction.TransactionType" HeaderText="Type" />

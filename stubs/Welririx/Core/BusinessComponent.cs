@@ -167,13 +167,12 @@ namespace Welririx.Core.Business
 			Items.Clear();
 			foreach (T row in ComponentStore.Select(typeof(T)))
 			{
+				row.UserInfo = m_UserInfo;
+				BusinessComponent.Resolve(row, 3);
 				bool match = true;
 				foreach (DBOperativeCollection c in criteria ?? new DBOperativeCollection[0])
 					match = match && c.Matches(row);
-				if (!match) continue;
-				row.UserInfo = m_UserInfo;
-				BusinessComponent.Resolve(row, 3);
-				Items.Add(row);
+				if (match) Items.Add(row);
 			}
 			IsLoaded = Items.Count > 0;
 			return IsLoaded ? Result.Success : Result.NoDataFound;

@@ -7,6 +7,7 @@ using System.Web.UI;
 using Welririx.Core;
 using Welririx.Core.AccessControl;
 using Welririx.Core.Business;
+using Welririx.Core.Data;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
@@ -107,13 +108,9 @@ namespace Welririx.UI.Web.UserInterface
 		protected virtual Result SetDefaultValues() { return Result.Success; }
 		public virtual Result InitView() { return Result.Success; }
 		public virtual Result InitView(object key) { return InitView(); }
-		protected virtual Result InitialLoad() { return FillBound(Page, false); }
-
-		protected virtual Result InitialLoad(string id)
-		{
-			Control c = FindControl(id);
-			return c == null ? Result.Success : FillBound(c, false);
-		}
+		/// <summary>The bound controls are filled from their components as the page renders, after the applet's own InitialLoad.</summary>
+		protected virtual Result InitialLoad() { return Result.Success; }
+		protected virtual Result InitialLoad(string id) { return Result.Success; }
 
 		protected virtual void CleanUpStateSettings() { }
 		public virtual Result DefaultClearRule() { return ClearControls(); }
@@ -122,20 +119,7 @@ namespace Welririx.UI.Web.UserInterface
 		internal Result Start(object[] keys)
 		{
 			Result r = SetDefaultValues();
-			return r + (keys == null || keys.Length == 0 ? InitView() : InitWith(keys.Length == 1 ? keys[0] : keys));
-		}
-
-		/// <summary>InitView(key), by the overload taking the key's own type when there is one.</summary>
-		private Result InitWith(object key)
-		{
-			if (key != null)
-				foreach (MethodInfo m in GetType().GetMethods())
-				{
-					ParameterInfo[] ps = m.GetParameters();
-					if (m.Name == "InitView" && ps.Length == 1 && ps[0].ParameterType == key.GetType())
-						return (Result)m.Invoke(this, new object[] { key });
-				}
-			return InitView(key);
+			return r + (keys == null || keys.Length == 0 ? InitView() : InitView(keys.Length == 1 ? keys[0] : keys));
 		}
 
 		/// <summary>Runs when a window's page renders: InitialLoad, then each tab pane's unfilled tabs and InitialLoad(pane).</summary>
@@ -239,7 +223,7 @@ namespace Welririx.UI.Web.UserInterface
 			AppletHost.Remove(this);
 			if (Parent == null) return Result.Success;
 			if (rule != null) return Parent.Invoke(rule, values);
-			if (OnClose == null && Parent.Windows.Count == 0 && values.Length == 1 && values[0] != null) return Parent.InitWith(values[0]);
+			if (OnClose == null && Parent.Windows.Count == 0 && values.Length == 1 && values[0] != null) return Parent.InitView(values[0]);
 			return OnClose == null ? Result.Success : OnClose(values);
 		}
 
@@ -467,20 +451,50 @@ namespace Welririx.UI.Web.UserInterface
 			foreach (WxControl w in bound) WriteBound(w, values[w.ClientID]);
 		}
 
-		/// <summary>Rebinds the grids of the rendered windows; changed rows are sent.</summary>
+		/// <summary>Rebinds the grids and bound controls of the rendered windows; changed rows and values are sent.</summary>
 		internal void RefreshGrids()
 		{
 			foreach (Window w in Windows)
 				if (w.Page != null && w.Page.Rendered)
-					foreach (Grid g in All<Grid>(w.Page)) g.Refresh(this, false);
+					foreach (WxControl c in All<WxControl>(w.Page))
+					{
+						if (c is Grid) ((Grid)c).Refresh(this, false);
+						else if (c.Bind != "" && CompList.GetByID(c.Bind.Split('.')[0]) != null && c.Format(BoundValue(c.Bind)) != c.Value)
+						{
+							c.Show(BoundValue(c.Bind));
+							w.Page.AddCommand(new CmdSetControlValue(c.ClientID, BoundValue(c.Bind)));
+						}
+					}
 		}
 
-		internal virtual IEnumerable GridSource(Grid g) { return BoundValue(g.Bind) as IEnumerable; }
+		/// <summary>A grid's rows: its Filter ("Class.Path=CompId.Path") lists the stored rows whose path holds the bound value.</summary>
+		internal virtual IEnumerable GridSource(Grid g)
+		{
+			if (g.Filter == "") return BoundValue(g.Bind) as IEnumerable;
+			string[] f = g.Filter.Split('=');
+			DBOperativeCollection ops = new DBOperativeCollection();
+			ops.Add(new IDOperativeByCommonID("", f[0], ComparisonOperator.Equals, BoundValue(f[1])));
+			return Rows(f[0], ops);
+		}
+
+		/// <summary>The stored rows of the class a path starts with, loaded, that match the criteria.</summary>
+		internal static List<BusinessComponent> Rows(string path, DBOperativeCollection ops)
+		{
+			Type t = ServerApplication.FindType(path.Split('.')[0]);
+			List<BusinessComponent> rows = new List<BusinessComponent>();
+			if (t != null)
+				foreach (BusinessComponent r in ComponentStore.Select(t))
+				{
+					r.LoadByKey();
+					if (ops.Matches(r)) rows.Add(r);
+				}
+			return rows;
+		}
 
 		internal virtual void BuildHost(WxPage page, Control form)
 		{
 			Control uc = page.LoadControl(Windows[page.Level].Url);
-			uc.ID = "uc";
+			uc.ID = "SearchEdit";
 			form.Controls.Add(uc);
 		}
 		#endregion

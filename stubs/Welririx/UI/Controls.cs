@@ -294,6 +294,7 @@ namespace Welririx.UI.Web.Controls
 	public class Grid : WxControl
 	{
 		public string KeyField { get; set; } = "";
+		public string Filter { get; set; } = "";
 		public bool MultiSelect { get; set; }
 		public string SelectRule { get; set; } = "";
 		internal List<GridState.GridRow> Rows;

@@ -38,19 +38,9 @@ namespace Welririx.Search
 			return Result.Success;
 		}
 
-		/// <summary>The stored rows of the class the grid's key field names, loaded, that match the criteria.</summary>
 		internal override IEnumerable GridSource(Grid g)
 		{
-			if (g.Bind != "Search") return base.GridSource(g);
-			Type t = ServerApplication.FindType(g.KeyField.Split('.')[0]);
-			List<BusinessComponent> rows = new List<BusinessComponent>();
-			if (t != null)
-				foreach (BusinessComponent r in ComponentStore.Select(t))
-				{
-					r.LoadByKey();
-					if (m_Ops.Matches(r)) rows.Add(r);
-				}
-			return rows;
+			return g.Bind == "Search" ? Rows(g.KeyField, m_Ops) : base.GridSource(g);
 		}
 	}
 }
