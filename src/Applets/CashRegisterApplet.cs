@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Welririx.Core;
-using Welririx.Search;
 using Welririx.UI.Web.Controls;
 
 namespace Welririx.Cashiering
@@ -9,16 +8,11 @@ namespace Welririx.Cashiering
 	/// <summary>
 	/// Register log-in: the user picks a cash register and logs in; that register's inactive drawer becomes active again.
 	/// </summary>
-	public class CashRegisterApplet : SearchApplet
+	public class CashRegisterApplet : RegisterSearchApplet
 	{
 		protected override string PageUrl
 		{
 			get { return PagePath + "/CashRegisterLogIn.ascx"; }
-		}
-
-		public override Result InitView()
-		{
-			return InitView(true, PageUrl);
 		}
 
 		public Result OnLogInClicked()

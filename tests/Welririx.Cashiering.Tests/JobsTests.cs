@@ -257,21 +257,27 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job12_ViewAndModifyDrawer()
 		{
-			Window w = b.Start("CashDrawerModifyViewerApplet", 1);
+			Window w = b.Start("CashDrawerModifyViewerApplet", 3);
 			Assert.Contains("Drawer Transactions", w.Html);
-			Assert.Contains(Rows(w, "grdDrawerTrans"), r => r[0] == "2");
+			Assert.Contains(Rows(w, "grdDrawerTrans"), r => r[0] == "5");
 			w["tpCashDrawerInfo"] = "Count";
 			b.Call(w, "OnSelectTab_Count", "tpCashDrawerInfo");
-			Assert.Equal("1", w["ebCheckCountSum"]);
+			Assert.Equal(30m, decimal.Parse(w["ebCashAmountSum"]));
 
+			b.Call(w, "OnRegisterIdClicked", "ebRegisterID");
+			b.Last.Select("grdSearch", 2);
+			b.Call(b.Last, "OnSelectClicked", "btnSelect");
+			Assert.Equal("REG2", w["ebRegisterID"]);
 			w["ebDrawerType"] = "SHIFT";
 			b.Call(w, "OnUpdateClicked", "btnUpdate");
-			Assert.Equal("SHIFT", b.Start("CashDrawerModifyViewerApplet", 1)["ebDrawerType"]);
+			Window again = b.Start("CashDrawerModifyViewerApplet", 3);
+			Assert.Equal("SHIFT", again["ebDrawerType"]);
+			Assert.Equal("REG2", again["ebRegisterID"]);
 
 			b.Call(w, "InfoNextButtonClicked", "button2");
-			Assert.Equal("2", w["ebCashDrawerNum"]);
+			Assert.Equal("4", w["ebCashDrawerNum"]);
 			b.Call(w, "InfoPreviousButtonClicked", "button1");
-			Assert.Equal("1", w["ebCashDrawerNum"]);
+			Assert.Equal("3", w["ebCashDrawerNum"]);
 		}
 
 		[Fact]
