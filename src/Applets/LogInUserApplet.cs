@@ -7,13 +7,15 @@ using Welririx.UI.Web.Controls;
 namespace Welririx.Cashiering
 {
 	/// <summary>
-	/// Lists the current user's cash drawers and hands the chosen drawer's key back to the applet that called it.
+	/// Lists the current user's cash drawers that the parameter asks for and hands the chosen drawer's key back to the applet that called it.
 	/// </summary>
 	public class LogInUserApplet : ChildVisualApplet
 	{
+		/// <summary>Which of the user's drawers to list: those in use (to count out), or the new ones (to count in).</summary>
 		public enum LogInParameters
 		{
-			CashDrawers = 1
+			CashDrawers,
+			NewCashDrawers
 		}
 
 		private const string m_sCashDrawers = "CashDrawers";
@@ -36,7 +38,10 @@ namespace Welririx.Cashiering
 			ops.Add(new IDOperativeByCommonID("Cashiering", "CashDrawer.Cashier.EmployeeID", ComparisonOperator.Equals, CurrentUser.Employee.EmployeeID));
 
 			ICashDrawerCollection drawers = (ICashDrawerCollection)CompList.GetByID(m_sCashDrawers);
-			drawers.AddDrawersToMonitorOperatives(new CashDrawerStatus[] { CashDrawerStatus.NEW, CashDrawerStatus.ACTIVE, CashDrawerStatus.INACTIVE }, ops);
+			if ((LogInParameters)Convert.ToInt32(key) == LogInParameters.NewCashDrawers)
+				drawers.AddDrawersToMonitorOperatives(new CashDrawerStatus[] { CashDrawerStatus.NEW }, ops);
+			else
+				drawers.AddDrawersToMonitorOperatives(new CashDrawerStatus[] { CashDrawerStatus.ACTIVE, CashDrawerStatus.INACTIVE }, ops);
 			drawers.Load(ops);
 
 			return OpenWindow(PageUrl, 500, 400);

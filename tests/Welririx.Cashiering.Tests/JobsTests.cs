@@ -96,15 +96,16 @@ namespace Welririx.Cashiering.Tests
 		}
 
 		[Fact]
-		public void Job03_CountInWithNoKeyPicksTheUsersDrawerFirst()
+		public void Job09_CountOutWithNoKeyPicksOneOfTheUsersDrawersFirst()
 		{
-			Window pick = b.Start("CashDrawerCountInApplet");
+			Window pick = b.Start("CashDrawerCountOutApplet");
 			Assert.Contains(Rows(pick, "grdCashDrawers"), r => r[0] == "1");
+			Assert.DoesNotContain(Rows(pick, "grdCashDrawers"), r => r[2] == "N" || r[2] == "P");
 			pick.Select("grdCashDrawers", 1);
 			b.Call(pick, "OnSelectClicked", "btnSelect");
 
 			Assert.DoesNotContain(pick, b.Windows);
-			Assert.Equal("1", b.Last["ebDrawerNumber"]);
+			Assert.Equal("1", b.Last["ebCashDrawerNum"]);
 		}
 
 		[Fact]
