@@ -187,7 +187,7 @@ namespace Welririx.Cashiering.Tests
 			Assert.True(generation.GenerateDrawer(null, drawer, new DateTime(2026, 2, 1), new DateTime(2026, 2, 2)).IsSuccess);
 
 			ICashDrawer stored = ServerApplication.NewComponent<ICashDrawer>();
-			stored.CashDrawerNumber = "5";
+			stored.CashDrawerNumber = "6";
 			Assert.True(stored.LoadByID().IsSuccess);
 			Assert.Equal(CashDrawerStatus.NEW, stored.DrawerStatus);
 			Assert.Equal(2, stored.CashRegister.CashRegisterKey);

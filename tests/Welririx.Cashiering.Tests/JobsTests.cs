@@ -39,9 +39,6 @@ namespace Welririx.Cashiering.Tests
 			Assert.NotEmpty(Rows(w, "grdDrawerLookup"));
 			Assert.DoesNotContain(Rows(w, "grdDrawerLookup"), r => r[3] == "C");
 
-			b.Call(w, "CallCountInDrawer", "btnAction");
-			Assert.Contains("Select a cash drawer.", b.Messages);
-
 			w["DDDrawerStatus"] = "A";
 			b.Call(w, "PerformSearch", "DDDrawerStatus");
 			Assert.NotEmpty(Rows(w, "grdDrawerLookup"));
@@ -53,16 +50,26 @@ namespace Welririx.Cashiering.Tests
 		}
 
 		[Fact]
+		public void Job02_ActionWithNoRowSelected()
+		{
+			Window w = b.Start("LookupCashDrawer");
+			b.Call(w, "CallCountInDrawer", "btnAction");
+			Assert.Contains("Select a cash drawer.", b.Messages);
+		}
+
+		[Fact]
 		public void Job03_CountIn()
 		{
 			Window lookup = LookupAction(2, "CallCountInDrawer");
 			Window w = b.Last;
 			Assert.Equal("CASH1", w["ebCountInBy"]);
+			Assert.NotEqual("", w["ebCountInDate"]);
 			w["ebCashInDrawer"] = "80";
 			b.Call(w, "OnSaveClicked", "NavigationBar1_btnSave");
 
 			Assert.DoesNotContain(w, b.Windows);
 			Assert.Equal("A", Row(lookup, 2)[3]);
+			Assert.Equal(80m, decimal.Parse(b.Start("CashDrawerModifyViewerApplet", 2)["ebStartingCashAmount"]));
 		}
 		[Fact]
 		public void Job01_DefineCashDrawer()
@@ -70,9 +77,6 @@ namespace Welririx.Cashiering.Tests
 			Window w = b.Start("CashDrawerApplet");
 			w["EBStartDateTime"] = "02/01/2026 08:00";
 			w["EBStopDateTime"] = "02/01/2026 17:00";
-			b.Call(w, "OnCashDrawerFinishClick", "button1");
-			Assert.Contains("Register ID is required.", b.Messages);
-
 			b.Call(w, "OnRegisterIdClicked", "EBRegisterID");
 			b.Last.Select("grdSearch", 2);
 			b.Call(b.Last, "OnSelectClicked", "btnSelect");
@@ -93,6 +97,17 @@ namespace Welririx.Cashiering.Tests
 
 			b.Call(added, "OnNewDrawerClicked", "button2");
 			Assert.Equal("", b.Last["EBRegisterID"]);
+		}
+
+		[Fact]
+		public void Job01_RequiredFieldLeftEmptyStopsFinish()
+		{
+			Window w = b.Start("CashDrawerApplet");
+			w["EBStartDateTime"] = "02/01/2026 08:00";
+			w["EBStopDateTime"] = "02/01/2026 17:00";
+			b.Call(w, "OnCashDrawerFinishClick", "button1");
+			Assert.Contains("Register ID is required.", b.Messages);
+			Assert.Contains(w, b.Windows);
 		}
 
 		[Fact]
@@ -150,23 +165,28 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job06_VoidDeposit()
 		{
-			Window w = b.Start("VoidDrawerDepositApplet", 3);
-			Assert.Contains(Rows(w, "grdDeposits"), r => r[0] == "6");
-			b.Call(w, "DefaultFinishRule", "btnFinish");
-			Assert.Contains("Select a transaction to void.", b.Messages);
-
-			w.Select("grdDeposits", 6);
+			Window w = b.Start("VoidDrawerDepositApplet", 5);
+			Assert.Contains(Rows(w, "grdDeposits"), r => r[0] == "7");
+			w.Select("grdDeposits", 7);
 			w["ebVoidReason"] = "ERR";
 			w["ebUserName"] = "supervisor";
 			w["ebPassword"] = "wrong";
 			b.Call(w, "DefaultFinishRule", "btnFinish");
 			Assert.Contains("Password entered is not valid.", b.Messages);
-			Assert.Contains(Rows(w, "grdDeposits"), r => r[0] == "6");
+			Assert.Contains(Rows(w, "grdDeposits"), r => r[0] == "7");
 
 			w["ebUserName"] = "cashier";
 			w["ebPassword"] = "_DEFAULT_";
 			b.Call(w, "DefaultFinishRule", "btnFinish");
-			Assert.DoesNotContain(Rows(w, "grdDeposits"), r => r[0] == "6");
+			Assert.DoesNotContain(Rows(w, "grdDeposits"), r => r[0] == "7");
+		}
+
+		[Fact]
+		public void Job06_VoidWithNoRowSelected()
+		{
+			Window w = b.Start("VoidDrawerDepositApplet", 5);
+			b.Call(w, "DefaultFinishRule", "btnFinish");
+			Assert.Contains("Select a transaction to void.", b.Messages);
 		}
 
 		[Fact]
@@ -234,14 +254,25 @@ namespace Welririx.Cashiering.Tests
 			w.Select("grdTrans", 1);
 			b.Call(w, "OnVoidTransaction", "btnVoid");
 			Window v = b.Last;
-			v["ebVoidReason"] = "BAD";
-			b.Call(v, "OnVoidComplete", "btnVoid");
-			Assert.Contains("Invalid Void Reason Code.", b.Messages);
-
 			v["ebVoidReason"] = "ERR";
 			b.Call(v, "OnVoidComplete", "btnVoid");
 			Assert.DoesNotContain(v, b.Windows);
 			Assert.DoesNotContain(Rows(w, "grdTrans"), r => r[0] == "1");
+		}
+
+		[Fact]
+		public void Job10_BadVoidReason()
+		{
+			LookupAction(1, "CallCountOutDrawer", "supervisor");
+			Window w = b.Last;
+			w.Select("grdTrans", 2);
+			b.Call(w, "OnVoidTransaction", "btnVoid");
+			Window v = b.Last;
+			v["ebVoidReason"] = "BAD";
+			b.Call(v, "OnVoidComplete", "btnVoid");
+			Assert.Contains("Invalid Void Reason Code.", b.Messages);
+			Assert.Contains(v, b.Windows);
+			Assert.Contains(Rows(w, "grdTrans"), r => r[0] == "2");
 		}
 
 		[Fact]
@@ -286,7 +317,7 @@ namespace Welririx.Cashiering.Tests
 		{
 			Window w = b.Start("CashDrawerStatusApplet", 2);
 			Assert.Equal("2", w["ebCashDrawerNum"]);
-			Assert.NotEqual("", w["ddbStatus"]);
+			Assert.Equal(Row(b.Start("LookupCashDrawer"), 2)[3], w["ddbStatus"]);
 
 			b.Call(w, "OnOKClicked", "button1");
 			Assert.DoesNotContain(w, b.Windows);
