@@ -71,6 +71,7 @@ namespace Welririx.Cashiering.Tests
 			Assert.Equal("A", Row(lookup, 2)[3]);
 			Assert.Equal(80m, decimal.Parse(b.Start("CashDrawerModifyViewerApplet", 2)["ebStartingCashAmount"]));
 		}
+
 		[Fact]
 		public void Job01_DefineCashDrawer()
 		{
@@ -246,32 +247,32 @@ namespace Welririx.Cashiering.Tests
 			Assert.Equal("P", Row(lookup, 3)[3]);
 		}
 
-		[Fact]
-		public void Job10_VoidPendingRegisterTransaction()
+		/// <summary>Voids a pending register transaction of drawer 1 from its count-out; returns the count-out window.</summary>
+		private Window VoidPending(int transaction, string reason)
 		{
 			LookupAction(1, "CallCountOutDrawer", "supervisor");
 			Window w = b.Last;
-			w.Select("grdTrans", 1);
+			w.Select("grdTrans", transaction);
 			b.Call(w, "OnVoidTransaction", "btnVoid");
-			Window v = b.Last;
-			v["ebVoidReason"] = "ERR";
-			b.Call(v, "OnVoidComplete", "btnVoid");
-			Assert.DoesNotContain(v, b.Windows);
+			b.Last["ebVoidReason"] = reason;
+			b.Call(b.Last, "OnVoidComplete", "btnVoid");
+			return w;
+		}
+
+		[Fact]
+		public void Job10_VoidPendingRegisterTransaction()
+		{
+			Window w = VoidPending(1, "ERR");
+			Assert.Same(w, b.Last);
 			Assert.DoesNotContain(Rows(w, "grdTrans"), r => r[0] == "1");
 		}
 
 		[Fact]
 		public void Job10_BadVoidReason()
 		{
-			LookupAction(1, "CallCountOutDrawer", "supervisor");
-			Window w = b.Last;
-			w.Select("grdTrans", 2);
-			b.Call(w, "OnVoidTransaction", "btnVoid");
-			Window v = b.Last;
-			v["ebVoidReason"] = "BAD";
-			b.Call(v, "OnVoidComplete", "btnVoid");
+			Window w = VoidPending(2, "BAD");
 			Assert.Contains("Invalid Void Reason Code.", b.Messages);
-			Assert.Contains(v, b.Windows);
+			Assert.NotSame(w, b.Last);
 			Assert.Contains(Rows(w, "grdTrans"), r => r[0] == "2");
 		}
 
