@@ -71,11 +71,11 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void BalancesSumPaymentsDepositsAndAdjustmentsPerTenderAndDrawerWide()
 		{
-			AddTransaction(1, CashDrawerTranType.Deposit, CashDrawerTender.Cash, -20m);
-			AddTransaction(1, CashDrawerTranType.DrawerAdjustment, CashDrawerTender.Check, 5m);
-			AddTransaction(2, CashDrawerTranType.Payment, CashDrawerTender.Cash, 999m);
+			AddTransaction(2, CashDrawerTranType.Deposit, CashDrawerTender.Cash, -20m);
+			AddTransaction(2, CashDrawerTranType.DrawerAdjustment, CashDrawerTender.Check, 5m);
+			AddTransaction(3, CashDrawerTranType.Payment, CashDrawerTender.Cash, 999m);
 
-			Balances b = Drawer(1).Balances;
+			Balances b = Drawer(2).Balances;
 
 			Assert.Equal(2, b.Cash.Count);
 			Assert.Equal(140.50m, b.Cash.Total);
@@ -89,20 +89,20 @@ namespace Welririx.Cashiering.Tests
 			Assert.Equal(225.50m, b.Balance);
 
 			decimal sum;
-			Assert.True(ServerApplication.NewComponent<IDrawerTransaction>().AmountSums(null, 1, "C", out sum).IsSuccess);
+			Assert.True(ServerApplication.NewComponent<IDrawerTransaction>().AmountSums(null, 2, "C", out sum).IsSuccess);
 			Assert.Equal(120.50m, sum);
 		}
 
 		[Fact]
 		public void DepositIsStoredNegativeForEachTenderTyped()
 		{
-			CashDrawerDepositApplet applet = (CashDrawerDepositApplet)AppletHost.Start("Welririx.Cashiering.CashDrawerDepositApplet", "cashier", 1);
+			CashDrawerDepositApplet applet = (CashDrawerDepositApplet)AppletHost.Start("Welririx.Cashiering.CashDrawerDepositApplet", "cashier", 2);
 			applet.VContext.ControlValues = new Hashtable { { "ebCashAmount", 30m }, { "ebCheckAmount", 0m }, { "ebCreditAmount", 10m },
 				{ "ebDebitAmount", 0m }, { "ebEscrowAmount", 0m }, { "ebMiscAmount", 0m } };
 
 			Assert.True(applet.OnSaveClicked().IsSuccess);
 
-			Balances b = Drawer(1).Balances;
+			Balances b = Drawer(2).Balances;
 			Assert.Equal(-30m, b.Cash.Deposits.Total);
 			Assert.Equal(-10m, b.Credit.Deposits.Total);
 			Assert.Equal(0m, b.Check.Deposits.Total);
@@ -111,7 +111,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void ReversalVoidsTheOriginalAndNetsToZero()
 		{
-			IDrawerTransaction deposit = AddTransaction(1, CashDrawerTranType.Deposit, CashDrawerTender.Cash, -20m);
+			IDrawerTransaction deposit = AddTransaction(2, CashDrawerTranType.Deposit, CashDrawerTender.Cash, -20m);
 			decimal number = 0;
 
 			Assert.True(deposit.ReverseDrawerTransaction(null, ref number, User("cashier"), null).IsSuccess);
@@ -125,13 +125,13 @@ namespace Welririx.Cashiering.Tests
 			original.TransactionNumber = deposit.TransactionNumber;
 			original.LoadByKey();
 			Assert.True(original.IsVoided);
-			Assert.Equal(0m, Drawer(1).Balances.Deposits.Total);
+			Assert.Equal(0m, Drawer(2).Balances.Deposits.Total);
 		}
 
 		[Fact]
 		public void AdjustAddsTheDifferenceOfEachCountedTender()
 		{
-			ICashDrawer drawer = Drawer(1);
+			ICashDrawer drawer = Drawer(2);
 			drawer.CashOutAmount = 150m;
 			drawer.CheckAmount = 40m;
 			drawer.CreditCardAmount = 55m;
@@ -142,7 +142,7 @@ namespace Welririx.Cashiering.Tests
 
 			Assert.True(drawer.Adjust(totals).IsSuccess);
 
-			Balances b = Drawer(1).Balances;
+			Balances b = Drawer(2).Balances;
 			Assert.Equal(9.50m, b.Cash.Adjustments.Total);
 			Assert.Equal(0m, b.Check.Adjustments.Total);
 			Assert.Equal(-5m, b.Credit.Adjustments.Total);
@@ -153,27 +153,27 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void DrawerLifeGoesFromCountInToClose()
 		{
-			ICashDrawer drawer = Drawer(2);
+			ICashDrawer drawer = Drawer(3);
 
 			Assert.True(drawer.CountIn(50m).IsSuccess);
-			Assert.Equal(CashDrawerStatus.ACTIVE, Drawer(2).DrawerStatus);
-			Assert.Equal(50m, Drawer(2).CashInAmount);
-			Assert.Equal("CASH1", Drawer(2).CountedInBy.EmployeeID);
+			Assert.Equal(CashDrawerStatus.ACTIVE, Drawer(3).DrawerStatus);
+			Assert.Equal(50m, Drawer(3).CashInAmount);
+			Assert.Equal("CASH1", Drawer(3).CountedInBy.EmployeeID);
 
 			drawer.LogOut();
-			Assert.Equal(CashDrawerStatus.INACTIVE, Drawer(2).DrawerStatus);
+			Assert.Equal(CashDrawerStatus.INACTIVE, Drawer(3).DrawerStatus);
 			drawer.LogIn();
-			Assert.Equal(CashDrawerStatus.ACTIVE, Drawer(2).DrawerStatus);
+			Assert.Equal(CashDrawerStatus.ACTIVE, Drawer(3).DrawerStatus);
 
 			drawer.CashOutAmount = 50m;
 			drawer.CountOut();
-			Assert.Equal(CashDrawerStatus.PENDING, Drawer(2).DrawerStatus);
-			Assert.Equal(50m, Drawer(2).CashOutAmount);
-			Assert.Equal("CASH1", Drawer(2).CountedOutBy.EmployeeID);
+			Assert.Equal(CashDrawerStatus.PENDING, Drawer(3).DrawerStatus);
+			Assert.Equal(50m, Drawer(3).CashOutAmount);
+			Assert.Equal("CASH1", Drawer(3).CountedOutBy.EmployeeID);
 
 			drawer.Close();
-			Assert.Equal(CashDrawerStatus.CLOSED, Drawer(2).DrawerStatus);
-			Assert.NotEqual(DateTime.MinValue, Drawer(2).StopDateTime);
+			Assert.Equal(CashDrawerStatus.CLOSED, Drawer(3).DrawerStatus);
+			Assert.NotEqual(DateTime.MinValue, Drawer(3).StopDateTime);
 		}
 
 		[Fact]

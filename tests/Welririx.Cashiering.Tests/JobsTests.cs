@@ -6,7 +6,8 @@ using Xunit;
 
 namespace Welririx.Cashiering.Tests
 {
-	/// <summary>Each job of JOBS.md over HTTP, on one ./serve with the seed data, as the client script drives it.</summary>
+	/// <summary>Each job of JOBS.md over HTTP, on one ./serve with the seed data, as the client script drives it.
+	/// The seed's drawers 1 to 5 have the keys 2 to 6: on this platform a key of 1 stands for none.</summary>
 	[Collection("serve")]
 	public class JobsTests : IDisposable
 	{
@@ -60,7 +61,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job03_CountIn()
 		{
-			Window lookup = LookupAction(2, "CallCountInDrawer");
+			Window lookup = LookupAction(3, "CallCountInDrawer");
 			Window w = b.Last;
 			Assert.Equal("CASH1", w["ebCountInBy"]);
 			Assert.NotEqual("", w["ebCountInDate"]);
@@ -68,8 +69,8 @@ namespace Welririx.Cashiering.Tests
 			b.Call(w, "OnSaveClicked", "NavigationBar1_btnSave");
 
 			Assert.DoesNotContain(w, b.Windows);
-			Assert.Equal("A", Row(lookup, 2)[3]);
-			Assert.Equal(80m, decimal.Parse(b.Start("CashDrawerModifyViewerApplet", 2)["ebStartingCashAmount"]));
+			Assert.Equal("A", Row(lookup, 3)[3]);
+			Assert.Equal(80m, decimal.Parse(b.Start("CashDrawerModifyViewerApplet", 3)["ebStartingCashAmount"]));
 		}
 
 		[Fact]
@@ -115,9 +116,9 @@ namespace Welririx.Cashiering.Tests
 		public void Job09_CountOutWithNoKeyPicksOneOfTheUsersDrawersFirst()
 		{
 			Window pick = b.Start("CashDrawerCountOutApplet");
-			Assert.Contains(Rows(pick, "grdCashDrawers"), r => r[0] == "1");
+			Assert.Contains(Rows(pick, "grdCashDrawers"), r => r[0] == "2");
 			Assert.DoesNotContain(Rows(pick, "grdCashDrawers"), r => r[2] == "N" || r[2] == "P");
-			pick.Select("grdCashDrawers", 1);
+			pick.Select("grdCashDrawers", 2);
 			b.Call(pick, "OnSelectClicked", "btnSelect");
 
 			Assert.DoesNotContain(pick, b.Windows);
@@ -127,7 +128,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job04_CountCashByDenomination()
 		{
-			Window w = b.Start("CashDrawerCountInApplet", 1);
+			Window w = b.Start("CashDrawerCountInApplet", 2);
 			b.Call(w, "OnCashCounterPopup", "button1");
 			Window counter = b.Last;
 			counter["ebCoinDenomination4"] = "8";
@@ -146,7 +147,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job05_DepositAsksBeforeExceedingTheBalance()
 		{
-			LookupAction(1, "CallDrawerDeposit");
+			LookupAction(2, "CallDrawerDeposit");
 			Window w = b.Last;
 			w["ebCashAmount"] = "5";
 			b.Call(w, "AddToTotalAmount", "ebCashAmount");
@@ -158,7 +159,7 @@ namespace Welririx.Cashiering.Tests
 			Assert.Contains(b.Messages, m => m.Contains("exceed") && m.Contains("Check"));
 			b.Answer(w, "Yes");
 
-			Window viewer = b.Start("CashDrawerModifyViewerApplet", 1);
+			Window viewer = b.Start("CashDrawerModifyViewerApplet", 2);
 			Assert.Contains(Rows(viewer, "grdDrawerTrans"), r => r[0] == w["ebCashTransactionNum"] && decimal.Parse(r[6]) == -5m);
 			Assert.Contains(Rows(viewer, "grdDrawerTrans"), r => r[0] == w["ebCheckTransactionNum"] && decimal.Parse(r[6]) == -1000m);
 		}
@@ -166,8 +167,8 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job06_VoidDeposit()
 		{
-			Window w = b.Start("VoidDrawerDepositApplet", 5);
-			Assert.Contains(Rows(w, "grdDeposits"), r => r[0] == "7");
+			Window w = b.Start("VoidDrawerDepositApplet", 6);
+			Assert.Equal(new[] { "7" }, Rows(w, "grdDeposits").Select(r => r[0]));
 			w.Select("grdDeposits", 7);
 			w["ebVoidReason"] = "ERR";
 			w["ebUserName"] = "supervisor";
@@ -185,7 +186,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job06_VoidWithNoRowSelected()
 		{
-			Window w = b.Start("VoidDrawerDepositApplet", 5);
+			Window w = b.Start("VoidDrawerDepositApplet", 6);
 			b.Call(w, "DefaultFinishRule", "btnFinish");
 			Assert.Contains("Select a transaction to void.", b.Messages);
 		}
@@ -193,7 +194,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job07_AdjustBySignOfTheAdjustmentType()
 		{
-			LookupAction(1, "CallAdjustDrawer");
+			LookupAction(2, "CallAdjustDrawer");
 			Window w = b.Last;
 			w["ebCashAmount"] = "3";
 			b.Call(w, "OnAmountEntered", "ebCashAmount");
@@ -205,26 +206,26 @@ namespace Welririx.Cashiering.Tests
 
 			b.Call(w, "OnSaveClicked", "btnSave");
 
-			Window viewer = b.Start("CashDrawerModifyViewerApplet", 1);
+			Window viewer = b.Start("CashDrawerModifyViewerApplet", 2);
 			Assert.Contains(Rows(viewer, "grdDrawerTrans"), r => r[0] == w["ebCashTransNum"] && r[4] == "SHORT" && decimal.Parse(r[6]) == -3m);
 		}
 
 		[Fact]
 		public void Job08_LogOutAndLogIn()
 		{
-			Window lookup = LookupAction(1, "CallLogOutDrawer");
-			Assert.Equal("I", Row(lookup, 1)[3]);
+			Window lookup = LookupAction(2, "CallLogOutDrawer");
+			Assert.Equal("I", Row(lookup, 2)[3]);
 
 			b.Call(lookup, "CallLogInDrawer", "btnAction");
 			b.Last.Select("grdSearch", 1);
 			b.Call(b.Last, "OnLogInClicked", "btnLogIn");
-			Assert.Equal("A", Row(lookup, 1)[3]);
+			Assert.Equal("A", Row(lookup, 2)[3]);
 		}
 
 		[Fact]
 		public void Job09_CountOutWithPendingTransactionsIsRefused()
 		{
-			LookupAction(1, "CallCountOutDrawer");
+			LookupAction(2, "CallCountOutDrawer");
 			b.Call(b.Last, "OnSaveClicked", "btnSave");
 			Assert.Contains("Drawer contains pending transactions and cannot be counted out.", b.Messages);
 		}
@@ -232,7 +233,7 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job09_CountOutGivesOverAndShortAndAdjustsToTotal()
 		{
-			Window lookup = LookupAction(3, "CallCountOutDrawer", "supervisor");
+			Window lookup = LookupAction(4, "CallCountOutDrawer", "supervisor");
 			Window w = b.Last;
 			w["ebCashAmount"] = "75";
 			b.Call(w, "AddToTenderAmount", "ebCashAmount");
@@ -244,13 +245,13 @@ namespace Welririx.Cashiering.Tests
 			Assert.Equal(0m, decimal.Parse(w["ebCashOver"]));
 
 			b.Call(w, "OnSaveClicked", "btnSave");
-			Assert.Equal("P", Row(lookup, 3)[3]);
+			Assert.Equal("P", Row(lookup, 4)[3]);
 		}
 
 		/// <summary>Voids a pending register transaction of drawer 1 from its count-out; returns the count-out window.</summary>
 		private Window VoidPending(int transaction, string reason)
 		{
-			LookupAction(1, "CallCountOutDrawer", "supervisor");
+			LookupAction(2, "CallCountOutDrawer", "supervisor");
 			Window w = b.Last;
 			w.Select("grdTrans", transaction);
 			b.Call(w, "OnVoidTransaction", "btnVoid");
@@ -279,18 +280,18 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job11_CloseDrawer()
 		{
-			Window lookup = LookupAction(4, "CallCloseDrawer");
-			Assert.Null(Row(lookup, 4));
+			Window lookup = LookupAction(5, "CallCloseDrawer");
+			Assert.Null(Row(lookup, 5));
 
 			lookup["cbShowClosed"] = "true";
 			b.Call(lookup, "PerformSearch", "cbShowClosed");
-			Assert.Equal("C", Row(lookup, 4)[3]);
+			Assert.Equal("C", Row(lookup, 5)[3]);
 		}
 
 		[Fact]
 		public void Job12_ViewAndModifyDrawer()
 		{
-			Window w = b.Start("CashDrawerModifyViewerApplet", 3);
+			Window w = b.Start("CashDrawerModifyViewerApplet", 4);
 			Assert.Contains("Drawer Transactions", w.Html);
 			Assert.Contains(Rows(w, "grdDrawerTrans"), r => r[0] == "5");
 			w["tpCashDrawerInfo"] = "Count";
@@ -303,7 +304,7 @@ namespace Welririx.Cashiering.Tests
 			Assert.Equal("REG2", w["ebRegisterID"]);
 			w["ebDrawerType"] = "SHIFT";
 			b.Call(w, "OnUpdateClicked", "btnUpdate");
-			Window again = b.Start("CashDrawerModifyViewerApplet", 3);
+			Window again = b.Start("CashDrawerModifyViewerApplet", 4);
 			Assert.Equal("SHIFT", again["ebDrawerType"]);
 			Assert.Equal("REG2", again["ebRegisterID"]);
 
@@ -316,9 +317,9 @@ namespace Welririx.Cashiering.Tests
 		[Fact]
 		public void Job13_DrawerStatus()
 		{
-			Window w = b.Start("CashDrawerStatusApplet", 2);
+			Window w = b.Start("CashDrawerStatusApplet", 3);
 			Assert.Equal("2", w["ebCashDrawerNum"]);
-			Assert.Equal(Row(b.Start("LookupCashDrawer"), 2)[3], w["ddbStatus"]);
+			Assert.Equal(Row(b.Start("LookupCashDrawer"), 3)[3], w["ddbStatus"]);
 
 			b.Call(w, "OnOKClicked", "button1");
 			Assert.DoesNotContain(w, b.Windows);
