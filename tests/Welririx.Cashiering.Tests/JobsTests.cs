@@ -149,6 +149,11 @@ namespace Welririx.Cashiering.Tests
 		{
 			LookupAction(2, "CallDrawerDeposit");
 			Window w = b.Last;
+			w["ebCashAmount"] = "10";
+			b.Call(w, "OnSaveClicked", "btnSave");
+			string first = w["ebCashTransactionNum"];
+
+			b.Call(w, "DefaultClearRule", "btnClear");
 			w["ebCashAmount"] = "5";
 			b.Call(w, "AddToTotalAmount", "ebCashAmount");
 			w["ebCheckAmount"] = "1000";
@@ -159,9 +164,10 @@ namespace Welririx.Cashiering.Tests
 			Assert.Contains(b.Messages, m => m.Contains("exceed") && m.Contains("Check"));
 			b.Answer(w, "Yes");
 
-			Window viewer = b.Start("CashDrawerModifyViewerApplet", 2);
-			Assert.Contains(Rows(viewer, "grdDrawerTrans"), r => r[0] == w["ebCashTransactionNum"] && decimal.Parse(r[6]) == -5m);
-			Assert.Contains(Rows(viewer, "grdDrawerTrans"), r => r[0] == w["ebCheckTransactionNum"] && decimal.Parse(r[6]) == -1000m);
+			List<string[]> rows = Rows(b.Start("CashDrawerModifyViewerApplet", 2), "grdDrawerTrans");
+			Assert.Contains(rows, r => r[0] == first && decimal.Parse(r[6]) == -10m);
+			Assert.Contains(rows, r => r[0] == w["ebCashTransactionNum"] && decimal.Parse(r[6]) == -5m && r[2] != "" && r[8] == "CASH1");
+			Assert.Contains(rows, r => r[0] == w["ebCheckTransactionNum"] && decimal.Parse(r[6]) == -1000m);
 		}
 
 		[Fact]

@@ -424,7 +424,7 @@ namespace Welririx.UI.Web.UserInterface
 			return Result.Success;
 		}
 
-		/// <summary>Takes the posted values of a window: typed by their controls and written into the bound properties.</summary>
+		/// <summary>Takes the posted values of a window: typed by their controls and, where enabled, written into the bound properties.</summary>
 		internal void Receive(int level, string source, IDictionary<string, string> posted)
 		{
 			Current = level;
@@ -444,7 +444,7 @@ namespace Welririx.UI.Web.UserInterface
 				if (w != null)
 				{
 					w.Show(values[kv.Key]);
-					if (w.Bind != "") bound.Add(w);
+					if (w.Bind != "" && w.Enabled) bound.Add(w);
 				}
 			}
 			m_Context.ControlValues = values;
