@@ -210,10 +210,27 @@ namespace Welririx.Cashiering.Tests
 			b.Call(b.Last, "OnSelect", "btnSelect");
 			Assert.Equal("SHORT", w["ebCashAdjType"]);
 
-			b.Call(w, "OnSaveClicked", "btnSave");
+			b.Call(w, "OnSaveClicked", "nvbAdjustment_btnSave");
 
 			Window viewer = b.Start("CashDrawerModifyViewerApplet", 2);
 			Assert.Contains(Rows(viewer, "grdDrawerTrans"), r => r[0] == w["ebCashTransNum"] && r[4] == "SHORT" && decimal.Parse(r[6]) == -3m);
+		}
+
+		[Fact]
+		public void Job07_AmountWithNoTypeStopsSave()
+		{
+			LookupAction(6, "CallAdjustDrawer");
+			Window w = b.Last;
+			w["ebCashAmount"] = "5";
+			b.Call(w, "OnAmountEntered", "ebCashAmount");
+			b.Call(w, "OnSaveClicked", "nvbAdjustment_btnSave");
+			Assert.Contains("ebCashAdjType is required.", b.Messages);
+			Assert.Equal("", w["ebCashTransNum"]);
+
+			w["ebCashAdjType"] = "OVER";
+			b.Call(w, "OnSaveClicked", "nvbAdjustment_btnSave");
+			Assert.Equal(new[] { w["ebCashTransNum"] }, Rows(b.Start("CashDrawerModifyViewerApplet", 6), "grdDrawerTrans")
+				.Where(r => r[3] == "A").Select(r => r[4] == "OVER" && decimal.Parse(r[6]) == 5m ? r[0] : "wrong"));
 		}
 
 		[Fact]

@@ -375,6 +375,15 @@ namespace Welririx.UI.Web.UserInterface
 			return ok;
 		}
 
+		/// <summary>PageValidationMode.Button: a navigation-bar button other than Close or Clear runs its rule only when the required fields hold.</summary>
+		internal bool ButtonValidates(string source)
+		{
+			if (PageValidationMode != PageValidationMode.Button || source == null) return true;
+			foreach (NavigationBar n in All<NavigationBar>(Page))
+				if (source.StartsWith(n.ClientID + "_") && !source.EndsWith("_btnClose") && !source.EndsWith("_btnClear")) return ValidatePageControls();
+			return true;
+		}
+
 		internal Result ClearControls()
 		{
 			Result r = Result.Success;

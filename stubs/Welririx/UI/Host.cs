@@ -92,7 +92,7 @@ namespace Welririx.UI.Web
 				try
 				{
 					a.Receive(level, source, values);
-					Result r = rule == "wx:close" ? a.Close(null, new object[0]) : rule == "wx:mb" ? a.Reply(source, arg) : a.Invoke(rule, new object[] { source });
+					Result r = rule == "wx:close" ? a.Close(null, new object[0]) : rule == "wx:mb" ? a.Reply(source, arg) : a.ButtonValidates(source) ? a.Invoke(rule, new object[] { source }) : Result.Success;
 					if (!r.IsSuccess) a.Page.AddCommand(new CmdShowMessageBox(r.Message, CmdShowMessageBox.MessageBoxType.Critical, CmdShowMessageBox.MessageBoxButton.OK));
 					foreach (Applet x in new List<Applet>(s.Applets.Values)) x.RefreshGrids();
 				}
