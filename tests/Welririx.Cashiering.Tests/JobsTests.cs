@@ -45,6 +45,10 @@ namespace Welririx.Cashiering.Tests
 			Assert.NotEmpty(Rows(w, "grdDrawerLookup"));
 			Assert.All(Rows(w, "grdDrawerLookup"), r => Assert.Equal("A", r[3]));
 
+			w["EBCashDrawer"] = "5";
+			b.Call(w, "PerformSearch", "NBCashDrawerLookup_btnSearch");
+			Assert.Equal(new[] { "5" }, Rows(w, "grdDrawerLookup").Select(r => r[2]));
+
 			w.Select("grdDrawerLookup", Rows(w, "grdDrawerLookup")[0][0]);
 			b.Call(w, "UpdateAvailableActions", "grdDrawerLookup");
 			Assert.Equal(new[] { "CountOut", "Deposit", "LogOut", "VoidDeposit", "Adjust" }.OrderBy(a => a), w.Actions.Where(a => a.Value).Select(a => a.Key).OrderBy(a => a));

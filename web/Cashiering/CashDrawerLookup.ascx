@@ -1,13 +1,13 @@
 <%@ Control Language="C#" Inherits="Welririx.Cashiering.CashDrawerLookup" AutoEventWireup="false" %>
 <wx:GroupBox ID="gbCashDrawerLookup" runat="server" Text="Cash Drawer Lookup">
-<div><wx:EditBox ID="EBCashDrawer" runat="server" LabelText="Cash Drawer" />
+<div><wx:EditBox ID="EBCashDrawer" runat="server" LabelText="Cash Drawer" Bind="CashDrawer.CashDrawerNumber" />
 <wx:DropDownBox ID="DDDrawerStatus" runat="server" LabelText="Status" Items=":;N:New;A:Active;I:Inactive;P:Pending;C:Closed" OnChangedRule="PerformSearch" />
 <wx:CheckBox ID="cbShowClosed" runat="server" Text="Show closed" OnChangedRule="PerformSearch" /></div>
-<div><wx:EditBox ID="EBType" runat="server" LabelText="Type" />
-<wx:EditBox ID="EBCashier" runat="server" LabelText="Cashier" />
-<wx:EditBox ID="EBRegisterID" runat="server" LabelText="Register ID" HasPopupButton="true" PopupRule="OnRegisterIdClicked" /></div>
-<div><wx:SearchRange ID="SRStartDate" runat="server" LabelText="Start" />
-<wx:SearchRange ID="SRStopDate" runat="server" LabelText="Stop" /></div>
+<div><wx:EditBox ID="EBType" runat="server" LabelText="Type" Bind="CashDrawer.Type" />
+<wx:EditBox ID="EBCashier" runat="server" LabelText="Cashier" Bind="CashDrawer.Cashier.EmployeeID" />
+<wx:EditBox ID="EBRegisterID" runat="server" LabelText="Register ID" Bind="CashDrawer.CashRegister.RegisterID" HasPopupButton="true" PopupRule="OnRegisterIdClicked" /></div>
+<div><wx:SearchRange ID="SRStartDate" runat="server" LabelText="Start" Bind="CashDrawer.StartDateTime" />
+<wx:SearchRange ID="SRStopDate" runat="server" LabelText="Stop" Bind="CashDrawer.StopDateTime" /></div>
 </wx:GroupBox>
 <wx:NavigationBar ID="NBCashDrawerLookup" runat="server" Buttons="btnSearch:PerformSearch:Search;btnClear:ClearForm:Clear;btnClose:QuitSearch:Close" />
 <wx:MenuCommand ID="menuCommand1" runat="server" /><wx:MenuCommand ID="menuCommand2" runat="server" /><wx:MenuCommand ID="menuCommand3" runat="server" />

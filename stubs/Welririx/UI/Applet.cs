@@ -388,7 +388,10 @@ namespace Welririx.UI.Web.UserInterface
 		{
 			Result r = Result.Success;
 			foreach (WxControl c in All<WxControl>(Page))
+			{
 				if (c is EditBox || c is HTMLComments || c is DropDownBox) r += SetControlValue(c.ClientID, "");
+				if (c is SearchRange) r += SetControlValue(c.ClientID + "_From", "") + SetControlValue(c.ClientID + "_To", "");
+			}
 			return r;
 		}
 

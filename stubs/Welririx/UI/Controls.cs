@@ -224,17 +224,28 @@ namespace Welririx.UI.Web.Controls
 	{
 	}
 
+	/// <summary>A from box (id_From) and a to box (id_To) of dates, posted as two values.</summary>
 	public class SearchRange : WxControl
 	{
+		internal override object Parse(string s, Applet a) { return new EditBox { FormatType = EditBox.TextFormats.FormatDateTime }.Parse(s, a); }
+
+		protected override void Render(HtmlTextWriter w)
+		{
+			Begin(w);
+			foreach (string end in new string[] { "_From", "_To" })
+				w.Write((end == "_To" ? " - " : "") + "<input type=\"text\" data-v=\"1\" id=\"" + ClientID + end + "\"" + Size() + (Enabled ? "" : " disabled=\"disabled\"") + " />");
+			w.Write("</span>");
+		}
+	}
+
+	public class MenuCommand : WxControl
+	{
+		public string Text { get; set; } = "";
+
 		protected override void Render(HtmlTextWriter w)
 		{
 			w.Write("<span" + Common() + Css(true) + ">" + T(LabelText) + "</span>");
 		}
-	}
-
-	public class MenuCommand : SearchRange
-	{
-		public string Text { get; set; } = "";
 	}
 
 	/// <summary>A button calling its Rule, or (Commands = name:rule:caption;...) a menu of named commands.</summary>

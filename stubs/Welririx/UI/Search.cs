@@ -22,11 +22,28 @@ namespace Welririx.Search
 
 		public virtual Result PerformSearch() { return PerformSearchAddingWhereOps(new DBOperativeCollection()); }
 
+		/// <summary>Searches by the operatives given and by each filled search field, on the path it is bound to (a SearchRange: from and to).</summary>
 		public Result PerformSearchAddingWhereOps(DBOperativeCollection ops)
 		{
-			m_Ops = ops;
+			m_Ops = new DBOperativeCollection { new IDOpNestCollection(ops, Concatinator.AND, ops.Inside) };
+			foreach (WxControl c in All<WxControl>(Page))
+			{
+				if (c.Bind == "") continue;
+				if (c is EditBox) AddWhere(c, c.ClientID, ComparisonOperator.Equals);
+				if (c is SearchRange)
+				{
+					AddWhere(c, c.ClientID + "_From", ComparisonOperator.GreaterThanOrEquals);
+					AddWhere(c, c.ClientID + "_To", ComparisonOperator.LessThanOrEquals);
+				}
+			}
 			RefreshGrids();
 			return Result.Success;
+		}
+
+		private void AddWhere(WxControl c, string id, ComparisonOperator op)
+		{
+			string s = Convert.ToString(Raw[id]).Trim();
+			if (s != "") m_Ops.Add(new IDOperativeByCommonID("", c.Bind, op, c.Parse(s, this)));
 		}
 
 		public virtual Result ClearForm() { return ClearControls(); }
