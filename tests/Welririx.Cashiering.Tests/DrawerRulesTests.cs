@@ -208,6 +208,9 @@ namespace Welririx.Cashiering.Tests
 			Assert.True(res.IsSuccess);
 			Assert.True(res.IsNoDataFound);
 			Assert.False(drawer.IsLoaded);
+
+			CashDrawerStatusApplet status = (CashDrawerStatusApplet)AppletHost.Start("Welririx.Cashiering.CashDrawerStatusApplet", "cashier");
+			Assert.True(status.InitView(drawer).IsNoDataFound);
 		}
 	}
 }

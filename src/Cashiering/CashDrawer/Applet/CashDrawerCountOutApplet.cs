@@ -181,12 +181,6 @@ namespace Welririx.Cashiering
       {
         res += LoadPendingTransactions();
 
-        if (null != CashDrawer)
-        {
-          CashDrawer.CountedOutBy.EmployeeID = this.CurrentUser.UserInfo.Employee.EmployeeID;
-          CashDrawer.CountedOutDateTime = Welririx.Core.ServerApplication.GetDateNow();
-        }
-
         //User has chosen a cash drawer from popup and clicked "Count 'em Out!" in ICM
         if (((bool)GetStateValue(m_sHasKeyBeenPassed) == false) && (null != CashDrawer))
         {
@@ -198,6 +192,12 @@ namespace Welririx.Cashiering
           {
             res += SetControlValue("ebCountOutBy", this.CurrentUser.Employee.EmployeeID); //set default countoutby to the current employee.
           }
+        }
+
+        if (null != CashDrawer && CashDrawer.CountedOutBy.EmployeeID.Trim() == "") //not counted out yet
+        {
+          CashDrawer.CountedOutBy.EmployeeID = this.CurrentUser.UserInfo.Employee.EmployeeID;
+          CashDrawer.CountedOutDateTime = Welririx.Core.ServerApplication.GetDateNow();
         }
       }
 

@@ -41,7 +41,7 @@ namespace Welririx.Cashiering {
                 }
             }
 
-            result = InitView();
+            result += InitView();
             return result;
         }
 
