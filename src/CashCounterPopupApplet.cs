@@ -204,7 +204,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination1;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount1", dAmount);
 
@@ -214,7 +214,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination2;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount2", dAmount);
 
@@ -224,7 +224,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination3;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount3", dAmount);
 
@@ -234,7 +234,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination4;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount4", dAmount);
 
@@ -244,7 +244,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination5;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount5", dAmount);
 
@@ -254,7 +254,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination6;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount6", dAmount);
 
@@ -264,7 +264,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination7;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount7", dAmount);
 
@@ -274,7 +274,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinDenomination8;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebCoinAmount8", dAmount);
 
@@ -312,7 +312,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll1;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount1", dAmount);
 
@@ -322,7 +322,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll2;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount2", dAmount);
 
@@ -332,7 +332,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll3;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount3", dAmount);
 
@@ -342,7 +342,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll4;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount4", dAmount);
 
@@ -352,7 +352,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll5;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount5", dAmount);
 
@@ -362,7 +362,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll6;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount6", dAmount);
 
@@ -372,7 +372,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll7;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount7", dAmount);
 
@@ -382,7 +382,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.CoinRoll8;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebRollAmount8", dAmount);
 
@@ -420,7 +420,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination1;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount1", dAmount);
 
@@ -430,7 +430,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination2;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount2", dAmount);
 
@@ -440,7 +440,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination3;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount3", dAmount);
 
@@ -450,7 +450,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination4;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount4", dAmount);
 
@@ -460,7 +460,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination5;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount5", dAmount);
 
@@ -470,7 +470,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination6;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount6", dAmount);
 
@@ -480,7 +480,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination7;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount7", dAmount);
 
@@ -490,7 +490,7 @@ namespace Welririx.Cashiering
 
 						dDenomination = cashieringSetup.BillDenomination8;
 
-						dAmount = (decimal)iCount * dDenomination;
+						dAmount = iCount * dDenomination;
 
 						SetControlValue("ebBillAmount8", dAmount);
 

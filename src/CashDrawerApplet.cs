@@ -149,7 +149,7 @@ namespace Welririx.Cashiering
 				res += setup.LoadByKey();
 				if ( !res.IsNoDataFound )
 				{
-					CompList.Add( (IComponent)setup, m_sCashieringSetup );
+					CompList.Add( setup, m_sCashieringSetup );
 				}
 			}
 

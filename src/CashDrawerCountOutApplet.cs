@@ -688,7 +688,7 @@ namespace Welririx.Cashiering
         string sDrawerTransactionType = Convert.ToString(CashDrawerTranType.CountOut);
         string sCountOut = sDrawerTransactionType.Substring(0, 1);
 
-        if (iRegTran > default(int)) 
+        if (iRegTran > 0) 
         {
           dboColl.Add(new IDOperativeByCommonID("Cashiering", "DrawerTransaction.RegisterTransaction.RegisterTransactionNumber", ComparisonOperator.EqualTo, iRegTran));
           dboColl.Add(new IDOperativeByCommonID("Cashiering", "DrawerTransaction.TransactionType", ComparisonOperator.EqualTo, sCountOut));

@@ -428,8 +428,8 @@ namespace Welririx.Cashiering
 					break;
 			}
 
-			sum = (decimal)0.00;
-			localResult += drawerTransaction.AmountSums((Database) this.CurrentUser.GetProvider(),  drawerTransaction.CashDrawer.CashDrawerKey, code, out sum);
+			sum = 0;
+			localResult += drawerTransaction.AmountSums(this.CurrentUser.GetProvider(),  drawerTransaction.CashDrawer.CashDrawerKey, code, out sum);
 
 			if (localResult.IsSuccess && sum >= amount)
 			{

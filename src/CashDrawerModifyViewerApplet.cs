@@ -461,7 +461,7 @@ namespace Welririx.Cashiering
         public Result AddToTenderAmount()
         {
             Result result = Result.Success;
-            decimal decTempAmt = new decimal(0);
+            decimal decTempAmt = 0;
 
             ICashDrawer drawer = (ICashDrawer)CompList.GetByID(m_sCashDrawer);
 
@@ -469,7 +469,7 @@ namespace Welririx.Cashiering
             {
                 decTempAmt = drawer.CashOutAmount + drawer.CreditCardAmount + drawer.DebitCardAmount + drawer.CheckAmount + drawer.MiscellaneousAmount + drawer.EscrowAmount;
 
-                if (decTempAmt > new decimal(0))
+                if (decTempAmt > 0)
                 {
                     DisableSaveButton(false);
                 }
@@ -757,7 +757,7 @@ namespace Welririx.Cashiering
 
             bool bOverOrShorted = false;
 
-            decimal decTempAmt = new decimal(0);
+            decimal decTempAmt = 0;
 
             IDrawerTransaction transaction = (IDrawerTransaction)CompList.GetByID(m_sDrawerTransaction);
 
@@ -767,7 +767,7 @@ namespace Welririx.Cashiering
                 if (cd != null)
                 {
                     decTempAmt = cd.CashOutAmount - transaction.CashTotal;
-                    if (decTempAmt > new decimal(0))
+                    if (decTempAmt > 0)
                     {
                         bOverOrShorted = true;
                         result = SetControlValue("ebCashOver", decTempAmt.ToString());
@@ -776,7 +776,7 @@ namespace Welririx.Cashiering
                             result = SetControlValue("ebCashShort", "0");
                         }
                     }
-                    else if (decTempAmt < new decimal(0))
+                    else if (decTempAmt < 0)
                     {
                         bOverOrShorted = true;
                         result = SetControlValue("ebCashShort", decTempAmt.ToString());
@@ -798,7 +798,7 @@ namespace Welririx.Cashiering
                     if (result.IsSuccess)
                     {
                         decTempAmt = cd.CreditCardAmount - transaction.CreditTotal;
-                        if (decTempAmt > new decimal(0))
+                        if (decTempAmt > 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebCreditOver", decTempAmt.ToString());
@@ -807,7 +807,7 @@ namespace Welririx.Cashiering
                                 result = SetControlValue("ebCreditShort", "0");
                             }
                         }
-                        else if (decTempAmt < new decimal(0))
+                        else if (decTempAmt < 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebCreditShort", decTempAmt.ToString());
@@ -830,7 +830,7 @@ namespace Welririx.Cashiering
                     if (result.IsSuccess)
                     {
                         decTempAmt = cd.DebitCardAmount - transaction.DebitTotal;
-                        if (decTempAmt > new decimal(0))
+                        if (decTempAmt > 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebDebitOver", decTempAmt.ToString());
@@ -839,7 +839,7 @@ namespace Welririx.Cashiering
                                 result = SetControlValue("ebDebitShort", "0");
                             }
                         }
-                        else if (decTempAmt < new decimal(0))
+                        else if (decTempAmt < 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebDebitShort", decTempAmt.ToString());
@@ -862,7 +862,7 @@ namespace Welririx.Cashiering
                     if (result.IsSuccess)
                     {
                         decTempAmt = cd.CheckAmount - transaction.CheckTotal;
-                        if (decTempAmt > new decimal(0))
+                        if (decTempAmt > 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebCheckOver", decTempAmt.ToString());
@@ -871,7 +871,7 @@ namespace Welririx.Cashiering
                                 result = SetControlValue("ebCheckShort", "0");
                             }
                         }
-                        else if (decTempAmt < new decimal(0))
+                        else if (decTempAmt < 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebCheckShort", decTempAmt.ToString());
@@ -894,7 +894,7 @@ namespace Welririx.Cashiering
                     if (result.IsSuccess)
                     {
                         decTempAmt = cd.MiscellaneousAmount - transaction.MiscTotal;
-                        if (decTempAmt > new decimal(0))
+                        if (decTempAmt > 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebMiscOver", decTempAmt.ToString());
@@ -903,7 +903,7 @@ namespace Welririx.Cashiering
                                 result = SetControlValue("ebMiscShort", "0");
                             }
                         }
-                        else if (decTempAmt < new decimal(0))
+                        else if (decTempAmt < 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebMiscShort", decTempAmt.ToString());
@@ -926,7 +926,7 @@ namespace Welririx.Cashiering
                     if (result.IsSuccess)
                     {
                         decTempAmt = cd.EscrowAmount - transaction.EscrowTotal;
-                        if (decTempAmt > new decimal(0))
+                        if (decTempAmt > 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebEscrowOver", decTempAmt.ToString());
@@ -935,7 +935,7 @@ namespace Welririx.Cashiering
                                 result = SetControlValue("ebEscrowShort", "0");
                             }
                         }
-                        else if (decTempAmt < new decimal(0))
+                        else if (decTempAmt < 0)
                         {
                             bOverOrShorted = true;
                             result = SetControlValue("ebEscrowShort", decTempAmt.ToString());

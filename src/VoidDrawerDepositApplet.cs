@@ -355,7 +355,7 @@ namespace Welririx.Cashiering
 
 			IDrawerTransaction tran = ServerApplication.NewComponent<IDrawerTransaction>();
 
-			decimal transNum = (decimal) 0.00;
+			decimal transNum = 0;
 
 			tran.TransactionNumber = transactionkey;
 
