@@ -467,8 +467,7 @@ namespace Welririx.Cashiering
 			{
 				IRegisterGroupSetup grpSetup = NewComponent<IRegisterGroupSetup>();
 
-				int grpID = Converter.CastToInt( key[ 0 ] );
-				grpSetup.RegisterGroupSetupKey = grpID;
+				grpSetup.RegisterGroupSetupKey = Converter.CastToInt( key[ 0 ] );
 
 				res = grpSetup.LoadByKey();
 				if ( ( res.IsSuccess ) && ( !res.IsNoDataFound ) )

@@ -42,7 +42,7 @@ namespace Welririx.Cashiering
 			if((bool)GetStateValue(m_sHasKeyBeenPassed))
 				result = base.OpenModalWindow(PageUrl, 675, 576, "Cash Drawer Count In");
 			else
-				result = base.CallChildApplet("Welririx.Cashiering.LogInUserApplet", null, 1);
+				result = base.CallChildApplet("Welririx.Cashiering.LogInUserApplet", null, LogInUserApplet.LogInParameters.NewCashDrawers);
 
 			return result;
 		}
@@ -53,13 +53,11 @@ namespace Welririx.Cashiering
 
 			if(key != null)
 			{
-				int paramKey = (int)key;
-
 				ICashDrawer drawer = CompList.GetByID(m_sCashDrawer) as ICashDrawer;
 
 				if(drawer != null)
 				{
-					drawer.CashDrawerKey = paramKey;
+					drawer.CashDrawerKey = (int)key;
 					result = drawer.LoadByKey();
 
 					if(result.IsSuccess)
@@ -116,7 +114,7 @@ namespace Welririx.Cashiering
 
 				if(!result.IsNoDataFound)
 					CompList.Add(setup,m_sCashieringSetup);
-			};
+			}
 
 			SaveStateValue(m_sHasKeyBeenPassed, false);
 

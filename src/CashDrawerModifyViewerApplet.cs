@@ -119,8 +119,7 @@ namespace Welririx.Cashiering
         public Result InitView(int iCashDrwrNo)
         {
             Result res = Result.Success; 
-            object iCashDrwr = iCashDrwrNo;
-            InitInfoViewer(iCashDrwr,m_sCashDrawer);
+            InitInfoViewer(iCashDrwrNo,m_sCashDrawer);
             ICashDrawer cd = (ICashDrawer)CompList.GetByID(m_sCashDrawer);
             cd.CashDrawerKey = iCashDrwrNo;
             res = cd.LoadByKey();
@@ -995,8 +994,7 @@ namespace Welririx.Cashiering
             if (key.Length > 0)
             {
                 IRegisterGroupSetup setup = base.NewComponent<IRegisterGroupSetup>();
-                int seupKey = Converter.CastToInt(key[0]);
-                setup.RegisterGroupSetupKey = seupKey;
+                setup.RegisterGroupSetupKey = Converter.CastToInt(key[0]);
                 result = setup.LoadByKey();
 
                 if (result.IsSuccess)
