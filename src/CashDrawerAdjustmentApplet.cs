@@ -33,32 +33,32 @@ namespace Welririx.Cashiering {
     {
       Welririx.Core.Result e = Welririx.Core.Result.Success;
       
-      IDrawerTransaction DrawerTransaction1 = (IDrawerTransaction) CompList.GetByID(m_sDrawerTransaction);
-      if (DrawerTransaction1 != null)
+      IDrawerTransaction drawerTransaction = (IDrawerTransaction) CompList.GetByID(m_sDrawerTransaction);
+      if (drawerTransaction != null)
       {
         ICashDrawer cashDrawer = key as ICashDrawer;
         if (cashDrawer != null)
         {
-          DrawerTransaction1.CashDrawer.CashDrawerKey = cashDrawer.CashDrawerKey;
-          e = DrawerTransaction1.CashDrawer.LoadByKey();
+          drawerTransaction.CashDrawer.CashDrawerKey = cashDrawer.CashDrawerKey;
+          e = drawerTransaction.CashDrawer.LoadByKey();
 
-          DrawerTransaction1.CashRegister.CashRegisterKey = cashDrawer.CashRegister.CashRegisterKey;
-          e += DrawerTransaction1.CashRegister.LoadByKey();         
+          drawerTransaction.CashRegister.CashRegisterKey = cashDrawer.CashRegister.CashRegisterKey;
+          e += drawerTransaction.CashRegister.LoadByKey();         
         }
         else
         {
-          DrawerTransaction1.CashDrawer.CashDrawerKey = Converter.CastToInt(key);
-          e = DrawerTransaction1.CashDrawer.LoadByKey();
+          drawerTransaction.CashDrawer.CashDrawerKey = Converter.CastToInt(key);
+          e = drawerTransaction.CashDrawer.LoadByKey();
 
-          DrawerTransaction1.CashRegister.CashRegisterKey = DrawerTransaction1.CashDrawer.CashRegister.CashRegisterKey;
-          e += DrawerTransaction1.CashRegister.LoadByKey();         
+          drawerTransaction.CashRegister.CashRegisterKey = drawerTransaction.CashDrawer.CashRegister.CashRegisterKey;
+          e += drawerTransaction.CashRegister.LoadByKey();         
         }
 
-        DrawerTransaction1.TransactionBy.EmployeeID = CurrentUser.Employee.EmployeeID;
+        drawerTransaction.TransactionBy.EmployeeID = CurrentUser.Employee.EmployeeID;
 
-        DrawerTransaction1.TransactionDateTime = ServerApplication.GetDateNow();
+        drawerTransaction.TransactionDateTime = ServerApplication.GetDateNow();
 
-        e += base.InitInfoViewer(DrawerTransaction1, m_sDrawerTransaction);
+        e += base.InitInfoViewer(drawerTransaction, m_sDrawerTransaction);
       }
     
       e = this.InitView();
@@ -121,13 +121,13 @@ namespace Welririx.Cashiering {
     {
       Result e = Result.Success;
       
-      IDrawerTransaction DrawerTransaction1 = (IDrawerTransaction) CompList.GetByID(m_sDrawerTransaction);
-      if (DrawerTransaction1 != null)
+      IDrawerTransaction drawerTransaction = (IDrawerTransaction) CompList.GetByID(m_sDrawerTransaction);
+      if (drawerTransaction != null)
       {
         IDrawerAdjustmentType drawerAdjType = (IDrawerAdjustmentType) NewComponent("Welririx.Cashiering.DrawerAdjustmentType", CurrentUser);
         if (drawerAdjType != null)
         {
-          DrawerTransaction1.TransactionType = CashDrawerTranType.DrawerAdjustment;
+          drawerTransaction.TransactionType = CashDrawerTranType.DrawerAdjustment;
 
           e += PerformAdjustmentForTender("ebCashAmount", "ebCashAdjType", "ebCashTransNum", CashDrawerTender.Cash);
           e += PerformAdjustmentForTender("ebCheckAmount", "ebCheckAdjType", "ebCheckTransNum", CashDrawerTender.Check);
@@ -151,8 +151,8 @@ namespace Welririx.Cashiering {
       Result e = Result.Success;
       Decimal amount = 0.00M;
 
-      IDrawerTransaction DrawerTransaction1 = (IDrawerTransaction) CompList.GetByID(m_sDrawerTransaction);
-      DrawerTransaction1.TransactionNumber = 0;
+      IDrawerTransaction drawerTransaction = (IDrawerTransaction) CompList.GetByID(m_sDrawerTransaction);
+      drawerTransaction.TransactionNumber = 0;
       
       IDrawerAdjustmentType drawerAdjType = (IDrawerAdjustmentType) NewComponent("Welririx.Cashiering.DrawerAdjustmentType", CurrentUser);
 
@@ -160,9 +160,9 @@ namespace Welririx.Cashiering {
       {
         if (amount != 0.00M)
         {
-          DrawerTransaction1.TransactionNumber = 0;
-          DrawerTransaction1.TransactionAmount = (Decimal) this.GetControlValue(amountCtrlID);
-          DrawerTransaction1.Tender = tenderType;
+          drawerTransaction.TransactionNumber = 0;
+          drawerTransaction.TransactionAmount = (Decimal) this.GetControlValue(amountCtrlID);
+          drawerTransaction.Tender = tenderType;
 
           e = drawerAdjType.Clear();                    
           drawerAdjType.Code = GetControlValue(AdjTypeCtrlID).ToString();
@@ -171,14 +171,14 @@ namespace Welririx.Cashiering {
           if (e.IsSuccess)
           {
             if (drawerAdjType.AdjustmentDesignation == AdjustmentType.Credit)
-                  DrawerTransaction1.TransactionAmount = Math.Abs(DrawerTransaction1.TransactionAmount);
+                  drawerTransaction.TransactionAmount = Math.Abs(drawerTransaction.TransactionAmount);
             else if (drawerAdjType.AdjustmentDesignation == AdjustmentType.Debit)
-                  DrawerTransaction1.TransactionAmount = -Math.Abs(DrawerTransaction1.TransactionAmount);
+                  drawerTransaction.TransactionAmount = -Math.Abs(drawerTransaction.TransactionAmount);
 
-            DrawerTransaction1.AdjustmentType = drawerAdjType;
+            drawerTransaction.AdjustmentType = drawerAdjType;
 
-            e = DrawerTransaction1.AddDrawerTransaction();
-            e += SetControlValue(tranNoCtrlID, DrawerTransaction1.TransactionNumber);
+            e = drawerTransaction.AddDrawerTransaction();
+            e += SetControlValue(tranNoCtrlID, drawerTransaction.TransactionNumber);
           }
         }
       }

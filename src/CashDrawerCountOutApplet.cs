@@ -134,7 +134,7 @@ namespace Welririx.Cashiering
       
     }
 
-    #region Public Methods - Main me.
+    #region Public Methods - Main
 
     public override Welririx.Core.Result InitView()
     {
@@ -681,8 +681,8 @@ namespace Welririx.Cashiering
     {
       Result res = Result.Success;
       decimal decCheckForChange = 0;
-      IDrawerTransactionCollection m_oPendingChangeTrans = (IDrawerTransactionCollection)ServerApplication.NewComponent("Welririx.Cashiering.DrawerTransactionCollection", null, CurrentUser);
-      if (m_oPendingChangeTrans != null)
+      IDrawerTransactionCollection oPendingChangeTrans = (IDrawerTransactionCollection)ServerApplication.NewComponent("Welririx.Cashiering.DrawerTransactionCollection", null, CurrentUser);
+      if (oPendingChangeTrans != null)
       {
         DBOperativeCollection dboColl = new DBOperativeCollection();
         string sDrawerTransactionType = Convert.ToString(CashDrawerTranType.CountOut);
@@ -694,10 +694,10 @@ namespace Welririx.Cashiering
           dboColl.Add(new IDOperativeByCommonID("Cashiering", "DrawerTransaction.TransactionType", ComparisonOperator.EqualTo, sCountOut));
         }
 
-			  res += m_oPendingChangeTrans.Load(dboColl);
+			  res += oPendingChangeTrans.Load(dboColl);
         if (res.IsSuccess && !res.IsNoDataFound)
         {
-				  foreach (IDrawerTransaction oTrans in m_oPendingChangeTrans)
+				  foreach (IDrawerTransaction oTrans in oPendingChangeTrans)
 				  {
             decCheckForChange = decCheckForChange + oTrans.TransactionAmount;
           }

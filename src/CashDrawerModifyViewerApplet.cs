@@ -197,14 +197,14 @@ namespace Welririx.Cashiering
             {
                 // load the associated cashiering setup collection
                 // load the cashiering setup collection/entity;
-                Welririx.Cashiering.ICashieringSetupCollection cash = (Welririx.Cashiering.ICashieringSetupCollection)CompList.GetByID(m_sCashieringSetup);
-                res = cash.Load();
+                Welririx.Cashiering.ICashieringSetupCollection setups = (Welririx.Cashiering.ICashieringSetupCollection)CompList.GetByID(m_sCashieringSetup);
+                res = setups.Load();
                 if (res != Welririx.Core.Result.NoDataFound)
                 {
                     // save the component for future calls
-                    SaveStateValue(m_sCashieringSetup, cash[0]);
+                    SaveStateValue(m_sCashieringSetup, setups[0]);
                     // we have to set the required fields again because it won't be called in the base method
-                    res = SetRequiredFields(((ICashieringSetup)cash[0]).CashDrawerStyle);
+                    res = SetRequiredFields(((ICashieringSetup)setups[0]).CashDrawerStyle);
                 }
 
                 res += base.InitialLoad(); 
@@ -366,10 +366,7 @@ namespace Welririx.Cashiering
         public Result OnCountInDateChanged()
         {
             Result result = Result.Success;
-            ICashieringSetupCollection cash = (ICashieringSetupCollection)CompList.GetByID(m_sCashieringSetup);
 
-            
-            EditBox ebCountInDate = (EditBox)FindControl("ebCountInDate");
             object obj = GetByID(GetControlName("ebCountInDate"));
 
             if(obj is EditBox)

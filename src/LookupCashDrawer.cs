@@ -516,8 +516,8 @@ namespace Welririx.Cashiering
     public class VoidRegTranAdd : InfoViewerPage
     {
         protected Welririx.UI.Web.Controls.NavigationBar NavigationBar1;
-        protected Welririx.UI.Web.Controls.EditBox EditBox1;
-        protected Welririx.UI.Web.Controls.EditBox EditBox2;
+        protected Welririx.UI.Web.Controls.EditBox ebUserName;
+        protected Welririx.UI.Web.Controls.EditBox ebPassword;
         protected Welririx.UI.Web.Controls.EditBox ebVoidReason;
         protected Welririx.UI.Web.Controls.GroupArea GROUPAREA1;
 

@@ -4,7 +4,6 @@
 <div><wx:EditBox ID="ebUserName" runat="server" LabelText="User Name" /></div>
 <div><wx:EditBox ID="ebPassword" runat="server" LabelText="Password" FormatType="FormatPassword" /></div>
 <div><wx:EditBox ID="ebVoidReason" runat="server" LabelText="Void Reason" Required="true" /></div>
-<wx:EditBox ID="EditBox1" runat="server" Visible="false" /><wx:EditBox ID="EditBox2" runat="server" Visible="false" />
 </wx:GroupArea>
 <wx:NavigationBar ID="NavigationBar1" runat="server" Buttons="btnVoid:OnVoidComplete:Void;btnClose:OnVoidClose:Close" />
 </form></body></html>
