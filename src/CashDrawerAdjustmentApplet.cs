@@ -61,7 +61,7 @@ namespace Welririx.Cashiering {
         e += base.InitInfoViewer(drawerTransaction, m_sDrawerTransaction);
       }
     
-      e = this.InitView();
+      e += this.InitView();
          
       return e;
     }

@@ -454,7 +454,7 @@ namespace Welririx.Cashiering
 		{
 			Result res = Result.Success;
 
-			CallChildApplet( "Welririx.Cashiering.RegisterGroupSearchApplet", 
+			res = CallChildApplet( "Welririx.Cashiering.RegisterGroupSearchApplet", 
 				                     new Welririx.UI.Web.Events.EventDelegate( OnRegisterGroupClosed ), null );
 
 			return res;

@@ -68,7 +68,7 @@ namespace Welririx.Cashiering
 				}
 			}
 
-			result = InitView();
+			result += InitView();
 			return result;
 		}
 

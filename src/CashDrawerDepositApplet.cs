@@ -96,7 +96,7 @@ namespace Welririx.Cashiering
 				InitInfoViewer(drawerTransaction, m_sDrawerTransaction);
 			}
 
-			result = InitView();
+			result += InitView();
             return result;
         }
 	    #endregion

@@ -123,7 +123,7 @@ namespace Welririx.Cashiering
             ICashDrawer cd = (ICashDrawer)CompList.GetByID(m_sCashDrawer);
             cd.CashDrawerKey = iCashDrwrNo;
             res = cd.LoadByKey();
-            res = InitView();
+            res += InitView();
             return res;
         }
 
@@ -974,7 +974,7 @@ namespace Welririx.Cashiering
         {
             Result result = Result.Success;
 
-            CallChildApplet("Welririx.Cashiering.RegisterGroupSearchApplet", new EventDelegate(OnRegisterGroupClosed), null);
+            result = CallChildApplet("Welririx.Cashiering.RegisterGroupSearchApplet", new EventDelegate(OnRegisterGroupClosed), null);
 
             return result;
         }

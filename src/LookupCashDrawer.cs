@@ -62,7 +62,7 @@ namespace Welririx.Cashiering
                 GridState.GridRow g = gs.SelectedRows[0];
                 int key = int.Parse(g.Cells["CashDrawer.CashDrawerKey"].Value.ToString());
 
-                CallChildApplet("Welririx.Cashiering.CashDrawerAdjustmentApplet",
+                lReturn = CallChildApplet("Welririx.Cashiering.CashDrawerAdjustmentApplet",
                     new EventDelegate(DrawerActionCallBack), key);
             }
             else if (gs.SelectedRows.Count > 0)
@@ -127,7 +127,7 @@ namespace Welririx.Cashiering
                 GridState.GridRow g = gs.SelectedRows[0];
                 int key = int.Parse(g.Cells["CashDrawer.CashDrawerKey"].Value.ToString());
 
-                CallChildApplet("Welririx.Cashiering.CashDrawerCountInApplet",
+                lReturn = CallChildApplet("Welririx.Cashiering.CashDrawerCountInApplet",
                     new EventDelegate(DrawerActionCallBack), key);
             }
             else if (gs.SelectedRows.Count > 0)
@@ -157,7 +157,7 @@ namespace Welririx.Cashiering
                 GridState.GridRow g = gs.SelectedRows[0];
                 int key = int.Parse(g.Cells["CashDrawer.CashDrawerKey"].Value.ToString());
 
-                CallChildApplet("Welririx.Cashiering.CashDrawerCountOutApplet",
+                lReturn = CallChildApplet("Welririx.Cashiering.CashDrawerCountOutApplet",
                     new EventDelegate(DrawerActionCallBack), key);
             }
             else if (gs.SelectedRows.Count > 0)
@@ -187,7 +187,7 @@ namespace Welririx.Cashiering
                 GridState.GridRow g = gs.SelectedRows[0];
                 int key = int.Parse(g.Cells["CashDrawer.CashDrawerKey"].Value.ToString());
 
-                CallChildApplet("Welririx.Cashiering.CashDrawerDepositApplet", null, key);
+                lReturn = CallChildApplet("Welririx.Cashiering.CashDrawerDepositApplet", null, key);
             }
             else if (gs.SelectedRows.Count > 0)
             {
